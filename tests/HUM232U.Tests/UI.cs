@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using HUM232U;
+using HUM232U.Properties;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace HUM232U.Tests
+{
+    // Drives the forms as a user does: clicks, a message pump, and the modal dialogs they open.
+    static class UI
+    {
+        public static readonly string Readings = Path.Combine(Path.GetTempPath(), "hum232u-tests", "readings.txt");
+
+        public static T Get<T>(object form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form);
+        }
+
+        public static void Pump(int ms)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(ms);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        // Runs act; the message box it shows is read and closed, any other dialog is handed to onDialog.
+        public static string Modal(Action act, Action<Form> onDialog = null)
+        {
+            string text = null;
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = Form.ActiveForm;
+                if (dialog == null || !dialog.Modal)
+                    return;
+                if (dialog.GetType().Name == "MessageBoxForm")
+                {
+                    text = (string)dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+                    dialog.Close();
+                }
+                else if (onDialog != null)
+                {
+                    onDialog(dialog);
+                }
+            };
+            timer.Start();
+            act();
+            timer.Dispose();
+            return text;
+        }
+
+        // The sensor stand-in reads this file; the settings as a first start has them.
+        public static void Sensor(string readings)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Readings));
+            File.Delete(Readings + ".flash");
+            File.WriteAllText(Readings, readings);
+            Environment.SetEnvironmentVariable("TEMPERHUM_FILE", Readings);
+            Settings.Default.Reset();
+        }
+
+        public static TEMPer Main()
+        {
+            TEMPer main = new TEMPer();
+            main.Show();
+            Pump(100);
+            return main;
+        }
+    }
+}
