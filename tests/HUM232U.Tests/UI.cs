@@ -37,8 +37,13 @@ namespace HUM232U.Tests
             Timer timer = new Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
-                Form dialog = Form.ActiveForm;
-                if (dialog == null || !dialog.Modal)
+                Form dialog = null;
+                foreach (Form form in Application.OpenForms)
+                {
+                    if (form.Modal && form.Visible)
+                        dialog = form;
+                }
+                if (dialog == null)
                     return;
                 if (dialog.GetType().Name == "MessageBoxForm")
                 {
@@ -47,7 +52,7 @@ namespace HUM232U.Tests
                 }
                 else if (onDialog != null)
                 {
-                    onDialog(dialog);
+                    dialog.BeginInvoke(onDialog, dialog);//a nested dialog keeps this timer going
                 }
             };
             timer.Start();
@@ -64,6 +69,33 @@ namespace HUM232U.Tests
             File.WriteAllText(Readings, readings);
             Environment.SetEnvironmentVariable("TEMPERHUM_FILE", Readings);
             Settings.Default.Reset();
+            TEMPer.set = false;
+        }
+
+        // Presses the Open or OK button of a common dialog.
+        public static void Accept(Control dialog)
+        {
+            if (dialog is Form && ((Form)dialog).AcceptButton != null)
+                ((Form)dialog).AcceptButton.PerformClick();
+            foreach (Control c in dialog.Controls)
+            {
+                if (c is Button && c.Text == "OK")
+                    ((Button)c).PerformClick();
+                else
+                    Accept(c);
+            }
+        }
+
+        // Brings the control's tab to the front and clicks it.
+        public static void Click(object form, string name)
+        {
+            Control control = Get<Control>(form, name);
+            for (Control c = control; c != null; c = c.Parent)
+            {
+                if (c is TabPage)
+                    ((TabControl)c.Parent).SelectedTab = (TabPage)c;
+            }
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
         }
 
         public static TEMPer Main()
@@ -72,6 +104,28 @@ namespace HUM232U.Tests
             main.Show();
             Pump(100);
             return main;
+        }
+
+        public static TEMPer_Setting Setting(TEMPer main)
+        {
+            Click(main, "btnSetting");
+            foreach (Form form in Application.OpenForms)
+            {
+                if (form is TEMPer_Setting && form.Visible)
+                    return (TEMPer_Setting)form;
+            }
+            return null;
+        }
+
+        // Every window a test opened, the hidden e-mail windows too.
+        public static void CloseAll()
+        {
+            foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
+            {
+                if (form is TEMPer)
+                    Get<Form>(form, "email").Dispose();
+                form.Dispose();
+            }
         }
     }
 }
