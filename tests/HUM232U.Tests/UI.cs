@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using HUM232U;
+using HUM232U.ClassModle;
 using HUM232U.Properties;
 using Xunit;
 
@@ -68,6 +69,8 @@ namespace HUM232U.Tests
             File.Delete(Readings + ".flash");
             File.WriteAllText(Readings, readings);
             Environment.SetEnvironmentVariable("TEMPERHUM_FILE", Readings);
+            ulong written = 0;//the stand-in keeps the last calibration while the process lives
+            EvleNo.WriteUSB(EvleNo.OpenUSBDevice(0x0C45, 0x7402), new byte[9] { 0x00, 0x01, 0x81, 0x55, 0x01, 0x00, 0x00, 0x00, 0x00 }, 9, ref written);
             Settings.Default.Reset();
             TEMPer.set = false;
         }
