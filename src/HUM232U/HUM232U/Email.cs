@@ -81,7 +81,6 @@ namespace HUM232U
             message.Body = this.sendMessageToEmail();
             SmtpClient client = new SmtpClient();
             client.Host = Settings.Default.popsmtp;
-            client.UseDefaultCredentials = true;
             if (client.Host == "smtp.gmail.com")
             {
                 client.Port = 0x24b;
@@ -150,14 +149,11 @@ namespace HUM232U
         {
             try
             {
-                if ((((this.tbx_sendEMailName.Text != "") && (this.textBox4.Text != "")) && ((this.tbx_receviceEmailName.Text != "") && (this.tbx_sendEMailPassword.Text != ""))) && (this.textBox5.Text != ""))
+                if ((((this.tbx_sendEMailName.Text != "") && (this.textBox4.Text != "")) && ((this.tbx_receviceEmailName.Text != "") && (this.tbx_sendEMailPassword.Text != ""))) && (this.textBox5.Text != "") && this.helps.validAtSym(this.tbx_receviceEmailName.Text.Trim()))
                 {
-                    if (this.helps.validAtSym(this.tbx_receviceEmailName.Text.Trim()))
-                    {
-                        this.label_MSG.Text = "email running...";
-                        this.temper.richTextBox_log.AppendText("email running.. \n");
-                        return true;
-                    }
+                    this.label_MSG.Text = "email running...";
+                    this.temper.richTextBox_log.AppendText("email running.. \n");
+                    return true;
                 }
                 else
                 {
