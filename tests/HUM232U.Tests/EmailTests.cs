@@ -32,10 +32,7 @@ namespace HUM232U.Tests
         // stubs/smtp_server.py on 127.0.0.1:25, its output gathered
         private void StartServer()
         {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(dir, "stubs")))
-                dir = Path.GetDirectoryName(dir);
-            ProcessStartInfo start = new ProcessStartInfo("/usr/bin/python3", Path.Combine(dir, "stubs", "smtp_server.py")) { UseShellExecute = false, RedirectStandardOutput = true };
+            ProcessStartInfo start = new ProcessStartInfo("/usr/bin/python3", UI.Stub("smtp_server.py")) { UseShellExecute = false, RedirectStandardOutput = true };
             server = Process.Start(start);
             server.OutputDataReceived += (s, e) => { lock (mails) mails.AppendLine(e.Data); };
             server.BeginOutputReadLine();

@@ -16,6 +16,15 @@ namespace HUM232U.Tests
     {
         public static readonly string Readings = Path.Combine(Path.GetTempPath(), "hum232u-tests", "readings.txt");
 
+        // A file of stubs/, found above the test's folder.
+        public static string Stub(string name)
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(dir, "stubs")))
+                dir = Path.GetDirectoryName(dir);
+            return Path.Combine(dir, "stubs", name);
+        }
+
         public static T Get<T>(object form, string name)
         {
             return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form);
