@@ -1,4 +1,6 @@
 using System;
+using System.ComponentModel;
+using System.Configuration;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -80,7 +82,8 @@ namespace HUM232U.Tests
             Environment.SetEnvironmentVariable("TEMPERHUM_FILE", Readings);
             ulong written = 0;//the stand-in keeps the last calibration while the process lives
             EvleNo.WriteUSB(EvleNo.OpenUSBDevice(0x0C45, 0x7402), new byte[9] { 0x00, 0x01, 0x81, 0x55, 0x01, 0x00, 0x00, 0x00, 0x00 }, 9, ref written);
-            Settings.Default.Reset();
+            foreach (SettingsProperty setting in Settings.Default.Properties)//Mono's Reset() keeps what the last test saved
+                Settings.Default[setting.Name] = TypeDescriptor.GetConverter(setting.PropertyType).ConvertFromInvariantString((string)setting.DefaultValue);
             TEMPer.set = false;
         }
 

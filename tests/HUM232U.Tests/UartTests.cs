@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.IO;
 using System.Windows.Forms;
 using HUM232U.Properties;
 using Xunit;
