@@ -90,11 +90,9 @@ namespace HUM232U.Tests
         // Presses the Open or OK button of a common dialog.
         public static void Accept(Control dialog)
         {
-            if (dialog is Form && ((Form)dialog).AcceptButton != null)
-                ((Form)dialog).AcceptButton.PerformClick();
             foreach (Control c in dialog.Controls)
             {
-                if (c is Button && c.Text == "OK")
+                if (c is Button && (c.Text == "OK" || c.Text == "Open"))
                     ((Button)c).PerformClick();
                 else
                     Accept(c);
