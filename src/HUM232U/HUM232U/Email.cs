@@ -179,7 +179,6 @@ namespace HUM232U
             {
                 return false;
             }
-            return true;
         }
 
         private void checkBox1_CheckedChanged(object sender, EventArgs e)
