@@ -84,6 +84,8 @@ namespace HUM232U.Tests
             Assert.Equal(saved ? 4 : 2, Settings.Default.filesizenumber);
             Assert.Equal(saved ? 5 : 1, Settings.Default.invaTime);
             Assert.Equal(saved ? 50 : 100, Settings.Default.CurveSizeNum);
+            UI.Pump(1300);
+            Assert.Equal(saved ? 5000 : 1000, UI.Get<Timer>(main, "timer_read").Interval);//the running window reads at the saved interval
         }
 
         [Theory]

@@ -40,7 +40,9 @@ namespace HUM232U.Tests
             string port = StartSensor();
             Settings.Default.num1 = 1;
             Settings.Default.num2 = -2;
+            Settings.Default.invaulTime = 2;
             TEMPer main = UI.Main();
+            Assert.Equal(2000, UI.Get<Timer>(main, "timer_read").Interval);
             Assert.Equal(port, Settings.Default.portName);
             Assert.Contains("serial port: " + port, main.richTextBox_log.Text);
             Assert.Equal(24.5, TEMPer.vsensor.Temperature);

@@ -49,20 +49,19 @@ namespace HUM232U
                     richTextBox_log.AppendText(Settings.Default.utils == 1 ? "no serial port found.\n" : "未找到串口。\n");
                 }
                 finder.Dispose();
-                timer_read.Interval = Settings.Default.invaulTime * 1000;
             }
             else
             {
                 GetTHVcalibration();
-                timer_read.Interval = Settings.Default.invaTime * 1000;
             }
-            ReadSensor();
+            timer_read_Tick(this, e);
             timer_read.Start();
             timer_ui.Start();
         }
 
         private void timer_read_Tick(object sender, EventArgs e)
         {
+            timer_read.Interval = (Settings.Default.uart ? Settings.Default.invaulTime : Settings.Default.invaTime) * 1000;//设置窗口保存的采样间隔
             ReadSensor();
         }
 
