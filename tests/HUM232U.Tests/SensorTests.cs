@@ -70,19 +70,23 @@ namespace HUM232U.Tests
         }
 
         [Theory]
-        [InlineData("9", true, "The digit must between 8 and -8.")]
-        [InlineData("-8.5", true, "The digit must between 8 and -8.")]
-        [InlineData("x", true, "Please enter a number.")]
-        [InlineData("1", false, "Fail")]
-        public void CalibrationIsCheckedAndNeedsTheSensor(string offset, bool sensor, string message)
+        [InlineData("9", "0", true, "The digit must between 8 and -8.")]
+        [InlineData("-8.5", "0", true, "The digit must between 8 and -8.")]
+        [InlineData("x", "0", true, "Please enter a number.")]
+        [InlineData("1", "x", true, "Please enter a number.")]
+        [InlineData("1", "80", true, "The digit must between 8 and -8.")]
+        [InlineData("2.557", "0", true, "write flash Succeed")]
+        [InlineData("1", "0", false, "Fail")]
+        public void CalibrationIsCheckedAndNeedsTheSensor(string offset, string humidity, bool sensor, string message)
         {
             UI.Sensor("23.5 45");
             TEMPer_Setting setting = UI.Setting(UI.Main());
             if (!sensor)
                 File.Delete(UI.Readings);
             UI.Get<TextBox>(setting, "tbx_Tcalibration").Text = offset;
+            UI.Get<TextBox>(setting, "tbx_Hcalibration").Text = humidity;
             Assert.Equal(message, UI.Modal(() => UI.Click(setting, "bt_setcalibration")));
-            Assert.False(File.Exists(UI.Readings + ".flash"));
+            Assert.Equal(message == "write flash Succeed" ? "256 0" : null, File.Exists(UI.Readings + ".flash") ? File.ReadAllText(UI.Readings + ".flash").Trim() : null);
         }
     }
 }

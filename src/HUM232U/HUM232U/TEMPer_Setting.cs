@@ -509,13 +509,14 @@ namespace HUM232U
         private void button2_Click_1(object sender, EventArgs e)
         {
             Double ss = 0.0;
+            Double hh = 0.0;
             String strIn = tbx_Tcalibration.Text.ToString();
             if (tbx_Tcalibration.Text != null)
             {
-                if (Double.TryParse(strIn, out ss))//数值判断
+                if (Double.TryParse(strIn, out ss) && Double.TryParse(tbx_Hcalibration.Text, out hh))//数值判断
                 {
               
-                     if(ss>8)
+                     if(ss>8 || hh>8)
                      {
                          if (Settings.Default.utils == 1)
                          {
@@ -527,7 +528,7 @@ namespace HUM232U
                          }
                      }
 
-                     else  if (ss < -8)
+                     else  if (ss < -8 || hh < -8)
                     {
                          if (Settings.Default.utils == 1)
                          {
@@ -575,8 +576,8 @@ namespace HUM232U
                              Double ValueCompH1 = 0;
                              Double ValueCompH2 = 0;
 
-                             ValueCompT = Convert.ToDouble(tbx_Tcalibration.Text.ToString())*100;
-                             ValueCompH = Convert.ToDouble(tbx_Hcalibration.Text.ToString()) * 100;
+                             ValueCompT = Math.Round(Convert.ToDouble(tbx_Tcalibration.Text.ToString())*100);//取整到 0.01, 字节不溢出
+                             ValueCompH = Math.Round(Convert.ToDouble(tbx_Hcalibration.Text.ToString()) * 100);
 
                              Settings.Default.num1 = ValueCompT / 100;
                              Settings.Default.num2 = ValueCompH / 100;
