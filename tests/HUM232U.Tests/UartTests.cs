@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Windows.Forms;
 using HUM232U.Properties;
 using Xunit;
@@ -9,6 +10,7 @@ namespace HUM232U.Tests
     public class UartTests : IDisposable
     {
         private Process sensor;
+        private const string Dead = "/dev/ttyUSB99";//a link to nothing: Open throws
 
         public UartTests()
         {
@@ -19,6 +21,7 @@ namespace HUM232U.Tests
         public void Dispose()
         {
             UI.CloseAll();
+            File.Delete(Dead);
             if (sensor != null)
             {
                 Process.Start("kill", sensor.Id.ToString()).WaitForExit();//SIGTERM: it removes its /dev link
@@ -53,6 +56,15 @@ namespace HUM232U.Tests
             Assert.Equal("update success.", UI.Modal(() => UI.Click(setting, "bt_setcalibration")));
             main.ReadSensor();
             Assert.Equal(25, TEMPer.vsensor.Temperature);
+        }
+
+        [Fact]
+        public void ScanGoesOnPastAPortThatDoesNotOpen()
+        {
+            string port = StartSensor();
+            Process.Start("ln", "-s /dev/pts/none " + Dead).WaitForExit();//newest first in /dev: scanned before the sensor
+            TEMPer main = UI.Main();
+            Assert.Contains("serial port: " + port, main.richTextBox_log.Text);
         }
 
         [Fact]

@@ -42,7 +42,14 @@ namespace HUM232U
 
                     port.Close();
                     port.PortName = portName;
-                    port.Open();
+                    try
+                    {
+                        port.Open();
+                    }
+                    catch (Exception)//打不开的串口跳过, 继续找下一个
+                    {
+                        continue;
+                    }
                     port.Write(senddata, 0, senddata.Length);
                     Thread.Sleep(10);
                     int readnum = port.BytesToRead;
