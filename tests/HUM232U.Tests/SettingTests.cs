@@ -157,6 +157,17 @@ namespace HUM232U.Tests
         [Fact]
         public void StartWithTheSystemWritesAndRemovesTheRunValue()
         {
+            string run = "/etc/mono/registry/LocalMachine/software/microsoft/windows/currentversion/run";//Mono's registry, first used here
+            if (Directory.Exists(run))
+                Directory.Move(run, run + ".kept");
+            Directory.CreateDirectory(Path.GetDirectoryName(run));
+            File.WriteAllText(run, "");//the key can't be written
+            Assert.NotNull(UI.Modal(() => UI.Click(setting, "checkBox1")));
+            Assert.False(Settings.Default.systemStar);
+            File.Delete(run);
+            if (Directory.Exists(run + ".kept"))
+                Directory.Move(run + ".kept", run);
+            UI.Click(setting, "checkBox1");
             UI.Click(setting, "checkBox1");
             Assert.True(Settings.Default.systemStar);
             Assert.Equal(Application.ExecutablePath, Run().GetValue(Application.ExecutablePath));

@@ -478,7 +478,9 @@ namespace HUM232U
             }
             catch (Exception e)
             {
-                e.Message.ToString();
+                MessageBox.Show(e.Message);
+                Settings.Default.systemStar = !isAutoRun;//注册表未改
+                Settings.Default.Save();
             }
             finally
             {
