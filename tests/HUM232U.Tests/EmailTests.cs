@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Windows.Forms;
 using HUM232U.Properties;
@@ -126,6 +127,24 @@ namespace HUM232U.Tests
             File.WriteAllText(UI.Readings, "31 50");
             Assert.True(Until(() => Mails.Contains("END")));
             Assert.Contains("Temp:\t31.00", Mails);
+        }
+
+        [Fact]
+        public void AlarmMailWaitsForTheOneStillSending()
+        {
+            TcpListener slow = new TcpListener(IPAddress.Loopback, 25);//takes the connection, says nothing
+            slow.Start();
+            Settings.Default.maxAlart = 20;
+            Open("first@localhost");
+            UI.Click(email, "checkBox_AlarmSend");
+            UI.Pump(5000);
+            UI.Click(email, "checkBox_AlarmSend");
+            int connections = 0;
+            for (; slow.Pending(); connections++)
+                slow.AcceptSocket().Close();
+            slow.Stop();
+            Assert.Equal(1, connections);
+            Assert.True(Until(() => UI.Get<Label>(email, "lb_allmail").Text == "0/1"));
         }
 
         [Fact]

@@ -770,7 +770,7 @@ namespace HUM232U
             bool flag = this.checkEmailInputInfo();
             if (flag)
             {
-                if (TEMPer.vsensor.Temperature > Settings.Default.maxAlart)
+                if (TEMPer.vsensor.Temperature > Settings.Default.maxAlart && (this.ThreadEmail == null || !this.ThreadEmail.IsAlive))//上一封发完再发
                 {
                     this.ThreadEmail = new Thread(new ThreadStart(this.SendMail));
                     this.ThreadEmail.IsBackground = true;
