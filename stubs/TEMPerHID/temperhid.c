@@ -3,7 +3,7 @@
  * It answers like the sensor (vid 0x0C45, pid 0x7402, 9-byte reports) the frames that TEMPer.cs and TEMPer_Setting.cs send:
  * read measurement 00 01 80 33, read calibration 00 01 82 77, write calibration 00 01 81 55, write flash 00 01 85 11; reply byte [4] 0x55.
  * Readings: the text file named by TEMPERHUM_FILE ("temperature humidity", re-read at each request);
- * no file, no device. Calibration offsets are added to the readings; the flash write keeps them in
+ * no file, no device (an open handle then gets no answer, as from an unplugged sensor). Calibration offsets are added to the readings; the flash write keeps them in
  * "<file>.flash", loaded at the first open.
  */
 #include <stdio.h>
@@ -73,11 +73,11 @@ uint16_t GetInputLength(void *handle) { return handle ? 9 : 0; }
 int WriteUSB(void *handle, const unsigned char *buf, uint16_t length, uint64_t *written)
 {
     int t, h;
-    if (!handle || length < 9)
-        return 0;
     memset(reply, 0, sizeof reply);
+    if (!handle || length < 9 || !read_file(&t, &h))
+        return 0;
     memcpy(reply + 1, buf + 2, 3);
-    if (buf[2] == 0x80 && buf[3] == 0x33 && read_file(&t, &h)) {
+    if (buf[2] == 0x80 && buf[3] == 0x33) {
         put(5, t + cal_t);
         put(7, h + cal_h);
     } else if (buf[2] == 0x82 && buf[3] == 0x77) {

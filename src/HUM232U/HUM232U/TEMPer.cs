@@ -18,6 +18,7 @@ namespace HUM232U
         private TEMPer_Setting setting = null;
         private Email email = null;
         private SerialPort uartPort = null;
+        private static IntPtr usbHandle = IntPtr.Zero;
         private int count = 0;
         private double sum = 0;
 
@@ -126,10 +127,20 @@ namespace HUM232U
             return (short)((data[index] << 8) | data[index + 1]) / 100.0;
         }
 
+        //打开传感器: 句柄只开一次, 一直用到没有应答
+        public static IntPtr OpenUSBDevice(int vid, int pid)
+        {
+            if (usbHandle == IntPtr.Zero)
+            {
+                usbHandle = EvleNo.OpenUSBDevice(vid, pid);
+            }
+            return usbHandle;
+        }
+
         //发送一条指令, 读回应答
         private bool SendUSB(byte[] outBuffer, byte[] inBuffer)
         {
-            IntPtr hardwareHandle = EvleNo.OpenUSBDevice(0x0C45, 0x7402);
+            IntPtr hardwareHandle = OpenUSBDevice(0x0C45, 0x7402);
             if (hardwareHandle == IntPtr.Zero)
             {
                 return false;
@@ -141,6 +152,10 @@ namespace HUM232U
             EvleNo.WriteUSB(hardwareHandle, outBuffer, outLength, ref length);
             Thread.Sleep(100);
             EvleNo.ReadUSB(hardwareHandle, inBuffer, inLength, ref received_length);
+            if (inBuffer[4] != 0x55)
+            {
+                usbHandle = IntPtr.Zero;//传感器拔出: 下次重新打开
+            }
             return inBuffer[4] == 0x55;
         }
 

@@ -570,7 +570,7 @@ namespace HUM232U
 
                             int vid = 0x0C45;
                             int pid = 0x7402;
-                            IntPtr hardwareHandle = EvleNo.OpenUSBDevice(vid, pid);//打开接口
+                            IntPtr hardwareHandle = TEMPer.OpenUSBDevice(vid, pid);//打开接口
                             byte[] inBuffer = new byte[9];//接收数据
                             byte[] outBuffer = new byte[9] { 0x00, 0x01, 0x81, 0x55, 0x01, 0x00, 0x00, 0x00, 0x00 };//发送数据
                             byte[] writeBuffer3 = new byte[9] { 0x00, 0x01, 0x85, 0x11, 0x00, 0x00, 0x00, 0x00, 0x00 };//写flash指令
