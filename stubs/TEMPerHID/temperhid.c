@@ -3,8 +3,8 @@
  * It answers like the sensor (vid 0x0C45, pid 0x7402, 9-byte reports) the frames that TEMPer.cs and TEMPer_Setting.cs send:
  * read measurement 00 01 80 33, read calibration 00 01 82 77, write calibration 00 01 81 55, write flash 00 01 85 11; reply byte [4] 0x55.
  * Readings: the text file named by TEMPERHUM_FILE ("temperature humidity", re-read at each request);
- * no file, no device (an open handle then gets no answer, as from an unplugged sensor). Calibration offsets are added to the readings; the flash write keeps them in
- * "<file>.flash", loaded at the first open.
+ * no file, no device (an open handle then gets no answer, as from an unplugged sensor). Calibration
+ * offsets are added to the readings; the flash write keeps them in "<file>.flash", loaded at the first open.
  */
 #include <stdio.h>
 #include <stdlib.h>
